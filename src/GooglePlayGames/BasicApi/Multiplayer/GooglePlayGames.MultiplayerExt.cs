@@ -1,0 +1,7 @@
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+	/// <summary>
+	/// Receives a turn-based match and whether it should launch automatically.
+	/// </summary>
+	public delegate void MatchDelegate(global::GooglePlayGames.BasicApi.Multiplayer.TurnBasedMatch match, bool shouldAutoLaunch);
+}
