@@ -69,7 +69,7 @@ public class HighwayManager : MonoBehaviour
             else
                 speed += Time.deltaTime / 20;
 
-            // nrOfBots only goes up here, so at most six bots are spawned in a run.
+            // BotScript hands a bot back to the pool when it leaves the screen, so six are out at once at most.
             if (nrOfBots < 6)
                 GenNewBot();
         }
@@ -112,7 +112,7 @@ public class HighwayManager : MonoBehaviour
 
         // The banner is only requested the first time; later game overs just show the one already
         // loaded.
-        if (!adManager.GetComponent<RequestBanner>().gameWasLoaded)
+        if (!adManager.GetComponent<RequestBanner>().bannerRequested)
             adManager.GetComponent<RequestBanner>().RequestNewBanner(AdPosition.Bottom);
         else
             adManager.GetComponent<RequestBanner>().ShowBanner();

@@ -25,10 +25,12 @@ public class Preloader : MonoBehaviour {
 		transform.GetComponent<SpriteRenderer>().color = color;
 
 
-		logoSound.GetComponent<LogoSound>().PlaySound();
+		logoSound.GetComponent<ButtonSound>().PlaySound();
 
 		adManager = Instantiate(Resources.Load("AdManager")) as GameObject;
 		adManager.name = "AdManager";
+		// Kept across level loads: the title screen and the game find it by name.
+		DontDestroyOnLoad(adManager);
 		adManager.GetComponent<RequestBanner>().RequestPreloaderBanner(GoogleMobileAds.Api.AdPosition.Top);
 	}
 	

@@ -222,6 +222,7 @@ public class TitleScreen : MonoBehaviour {
 			// nothing.
 			if(	cars[tempSelCar-1].GetComponent<CarTitle>().locked == 0){
 								coins-=cars[tempSelCar-1].GetComponent<CarTitle>().carPrice;
+								PlayerPrefs.SetInt ("Coins", coins);
 								coinsText.GetComponent<TextMesh> ().text = coins.ToString ();
 								cars[tempSelCar-1].GetComponent<CarTitle>().UnlockCar();
 				currentCar = tempSelCar;

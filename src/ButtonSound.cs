@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class LogoSound : MonoBehaviour
+public class ButtonSound : MonoBehaviour
 {
     private AudioSource thisAudio;
 
@@ -15,9 +15,9 @@ public class LogoSound : MonoBehaviour
     private void GetSoundState()
     {
         // The sound flag defaults to on the first time the game runs.
-        if(!PlayerPrefs.HasKey("SoundOn"))
+        if(!PlayerPrefs.HasKey("Sound"))
         {
-            PlayerPrefs.SetInt("SoundOn", 1);
+            PlayerPrefs.SetInt("Sound", 1);
         }
     }
 
@@ -28,7 +28,7 @@ public class LogoSound : MonoBehaviour
 
     public void PlaySound()
     {
-        if(PlayerPrefs.GetInt("SoundOn") == 1)
+        if(PlayerPrefs.GetInt("Sound") == 1)
             thisAudio.Play();
     }
 }
