@@ -69,7 +69,8 @@ public class HighwayManager : MonoBehaviour
             else
                 speed += Time.deltaTime / 20;
 
-            // BotScript hands a bot back to the pool when it leaves the screen, so six are out at once at most.
+            // BotScript hands a bot back to the pool when it leaves the screen, so six are out at
+            // once at most.
             if (nrOfBots < 6)
                 GenNewBot();
         }

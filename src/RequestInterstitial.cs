@@ -7,29 +7,32 @@ public class RequestInterstitial : MonoBehaviour {
 	public string videoAdUnitId;
 	private InterstitialAd interstitial;
 	private InterstitialAd video;
-	private AdRequest request;
 
 	public void LoadInterstitial(){
-		interstitial = new InterstitialAd(adUnitId);
-		request = new AdRequest.Builder().Build ();
-		interstitial.LoadAd (request);
+		interstitial = LoadAd (adUnitId);
 	}
 
 	public void ShowInterstitial(){
-		if (interstitial.IsLoaded ()) {
-			interstitial.Show ();
-		}
+		ShowIfLoaded (interstitial);
 	}
 
 	public void LoadVideo(){
-		video = new InterstitialAd(videoAdUnitId);
-		request = new AdRequest.Builder().Build ();
-		video.LoadAd (request);
+		video = LoadAd (videoAdUnitId);
 	}
 
 	public void ShowInterstitialVideo(){
-		if (video.IsLoaded ()) {
-			video.Show ();
+		ShowIfLoaded (video);
+	}
+
+	InterstitialAd LoadAd(string unitId){
+		InterstitialAd ad = new InterstitialAd(unitId);
+		ad.LoadAd (new AdRequest.Builder().Build ());
+		return ad;
+	}
+
+	void ShowIfLoaded(InterstitialAd ad){
+		if (ad.IsLoaded ()) {
+			ad.Show ();
 		}
 	}
 }
