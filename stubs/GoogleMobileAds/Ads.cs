@@ -29,7 +29,7 @@ namespace GoogleMobileAds.Api
     {
         private readonly string adUnitId, adSize;
         private readonly AdPosition position;
-        private bool loaded, hidden, destroyed;
+        private bool loaded, hidden;
         public event EventHandler<EventArgs> AdLoaded;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
@@ -39,14 +39,12 @@ namespace GoogleMobileAds.Api
             this.position = position;
         }
 
-        // A new banner shows once it has loaded, unless it was hidden or destroyed first.
+        // A new banner shows once it has loaded, unless it was hidden first.
         public void LoadAd(AdRequest request)
         {
             Console.WriteLine($"banner requested {adUnitId} {adSize} {position}");
             Engine.After(0.05f, () =>
             {
-                if (destroyed)
-                    return;
                 loaded = true;
                 Console.WriteLine("banner loaded " + adUnitId);
                 if (!hidden)
@@ -68,11 +66,7 @@ namespace GoogleMobileAds.Api
             Console.WriteLine("banner hidden " + adUnitId);
         }
 
-        public void Destroy()
-        {
-            destroyed = true;
-            Console.WriteLine("banner destroyed " + adUnitId);
-        }
+        public void Destroy() => Console.WriteLine("banner destroyed " + adUnitId);
     }
 
     public class InterstitialAd
