@@ -114,7 +114,8 @@ public class TitleScreen : MonoBehaviour {
 						RaycastHit raycastHit;
 						if (Physics.Raycast (raycast, out raycastHit, Mathf.Infinity)) {
 								// A hit sets a flag that stays set while the finger remains on any
-								// collider.
+								// collider. The sound and car buttons act on the object hit, so they
+								// fire only when released over themselves.
 								if (raycastHit.transform.gameObject.tag == "playButton") { 
 					                playHit = true;
 									}
@@ -161,7 +162,7 @@ public class TitleScreen : MonoBehaviour {
 			
 
 						}	
-						if (soundHit && theTouch.phase == TouchPhase.Ended) {
+						if (soundHit && theTouch.phase == TouchPhase.Ended && raycastHit.transform.gameObject.tag == "soundButton") {
 								buttonClick.GetComponent<ButtonSound>().PlaySound();
 								raycastHit.transform.GetComponent<SoundButtonState>().ChangeState();
 								
@@ -176,7 +177,7 @@ public class TitleScreen : MonoBehaviour {
 			
 						}
 
-						if (carHit && theTouch.phase == TouchPhase.Ended) {
+						if (carHit && theTouch.phase == TouchPhase.Ended && raycastHit.transform.gameObject.tag == "carButton") {
 			// Car 1 is always selectable and never goes through purchase.
 			if(raycastHit.transform.parent.gameObject.GetComponent<CarTitle>().carNr == 1){
 								buttonClick.GetComponent<ButtonSound>().PlaySound();

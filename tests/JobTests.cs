@@ -67,6 +67,20 @@ public class JobTests
         }
     }
 
+    // A finger goes down on the first active object named from, slides onto the one named to and lifts there.
+    private static void Slide(string from, string to)
+    {
+        foreach (var (name, phase) in new[] { (from, TouchPhase.Began), (to, TouchPhase.Ended) })
+        {
+            var position = GameObject.Find(name).transform.position;
+            Input.touch = new Touch { position = new Vector2(position.x, position.y), phase = phase };
+            Input.touchCount = 1;
+            Engine.Step();
+        }
+        Input.touchCount = 0;
+        Engine.Step();
+    }
+
     [Fact]
     public void Splash_FadesTheLogoInUntilTheBannerLoadsAndFillsTheBarThenOpensTheTitle()
     {
@@ -120,6 +134,11 @@ public class JobTests
         Assert.Equal(1f, Music.volume);
         Host.Do("tap leaderButton");
         Assert.Equal(2, Count("sound buttonClick"));
+
+        // Slid off onto the leaderboard button: only that one fires.
+        Slide("soundButton", "leaderButton");
+        Assert.Equal("soundOn", sprite.sprite.name);
+        Printed("sound buttonClick", "signed in");
     }
 
     [Fact]
@@ -164,6 +183,11 @@ public class JobTests
         Assert.Equal(1, PlayerPrefs.GetInt("Car"));
         Host.Do("tap carButton 2");
         Assert.Equal(2, PlayerPrefs.GetInt("Car"));
+
+        // Slid off onto the sound button: only that one fires.
+        Slide("carButton", "soundButton");
+        Assert.Equal(2, PlayerPrefs.GetInt("Car"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
     }
 
     [Fact]
