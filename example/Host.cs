@@ -49,13 +49,7 @@ public static class Host
                     Console.WriteLine("nothing active is tagged " + words[1]);
                     break;
                 }
-                Input.touch = new Touch { position = new Vector2(target.transform.position.x, target.transform.position.y), phase = TouchPhase.Began };
-                Input.touchCount = 1;
-                Engine.Step();
-                Input.touch.phase = TouchPhase.Ended;
-                Engine.Step();
-                Input.touchCount = 0;
-                Engine.Step();
+                Slide(target, target);
                 break;
             case "wait":
                 for (var frames = Math.Round(double.Parse(words[1], CultureInfo.InvariantCulture) / Time.deltaTime); frames > 0 && !Engine.quit; frames--)
@@ -71,6 +65,20 @@ public static class Host
                     Console.WriteLine(Describe(o));
                 break;
         }
+    }
+
+    // A finger goes down over from (TouchPhase Began), lifts over to on the next frame (Ended), and
+    // one frame passes with no finger.
+    public static void Slide(GameObject from, GameObject to)
+    {
+        foreach (var (over, phase) in new[] { (from, TouchPhase.Began), (to, TouchPhase.Ended) })
+        {
+            Input.touch = new Touch { position = new Vector2(over.transform.position.x, over.transform.position.y), phase = phase };
+            Input.touchCount = 1;
+            Engine.Step();
+        }
+        Input.touchCount = 0;
+        Engine.Step();
     }
 
     private static string Describe(GameObject o)

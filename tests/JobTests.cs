@@ -68,18 +68,7 @@ public class JobTests
     }
 
     // A finger goes down on the first active object named from, slides onto the one named to and lifts there.
-    private static void Slide(string from, string to)
-    {
-        foreach (var (name, phase) in new[] { (from, TouchPhase.Began), (to, TouchPhase.Ended) })
-        {
-            var position = GameObject.Find(name).transform.position;
-            Input.touch = new Touch { position = new Vector2(position.x, position.y), phase = phase };
-            Input.touchCount = 1;
-            Engine.Step();
-        }
-        Input.touchCount = 0;
-        Engine.Step();
-    }
+    private static void Slide(string from, string to) => Host.Slide(GameObject.Find(from), GameObject.Find(to));
 
     [Fact]
     public void Splash_FadesTheLogoInUntilTheBannerLoadsAndFillsTheBarThenOpensTheTitle()
@@ -138,7 +127,7 @@ public class JobTests
         // Slid off onto the leaderboard button: only that one fires.
         Slide("soundButton", "leaderButton");
         Assert.Equal("soundOn", sprite.sprite.name);
-        Printed("sound buttonClick", "signed in");
+        Assert.Equal(3, Count("signed in"));
     }
 
     [Fact]
