@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using GoogleMobileAds.Api;
 using UnityEngine;
-using Application = UnityEngine.Application;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
-using Touch = UnityEngine.Touch;
 
 public class HighwayManager : MonoBehaviour
 {
