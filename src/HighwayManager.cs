@@ -57,8 +57,8 @@ public class HighwayManager : MonoBehaviour
         CheckForInput();
         if (gameStarted && !gameOver)
         {
-            // Speed rises by half of deltaTime per second until close to maxSpeed, then by a
-            // twentieth; with speed starting at 10 and maxSpeed at 6, only the slow rate applies
+            // Speed rises by half a unit a second until close to maxSpeed, then by a twentieth
+            // of one; with speed starting at 10 and maxSpeed at 6, only the slow rate applies
             // unless the Inspector values change.
             if (speed + Time.deltaTime < maxSpeed)
                 speed += Time.deltaTime / 2;

@@ -37,7 +37,7 @@ public class RoadScript : MonoBehaviour {
 		currentPos = transform.position;
 		currentPos.y -= Time.deltaTime * speed;
 		// Wraps back to 0 so the road loops every 19 units. The overshoot is dropped: -18.9 moved
-		// by 0.3 becomes 0, not 0.
+		// by 0.3 becomes 0, not -0.2.
 		if (currentPos.y <= -19) {
 			currentPos.y = 0;
 				}

@@ -196,8 +196,8 @@ public class TitleScreen : MonoBehaviour {
 									for (int i=0; i<4; i++) {
 										cars [i].GetComponent<ButtonMove> ().MoveOut ();
 										}
-									// Remembers which car the Yes button will buy; the car number
-									// is used as an index into cars plus one.
+									// Remembers which car the Yes button will buy; Yes finds it
+									// in cars at index carNr - 1.
 									tempSelCar = raycastHit.transform.parent.gameObject.GetComponent<CarTitle>().carNr;
 									buttonClick.GetComponent<ButtonSound>().PlaySound();
 								}else{
